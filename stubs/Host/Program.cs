@@ -5,6 +5,7 @@ namespace Host
     using System;
     using System.Collections.Specialized;
     using System.Linq;
+    using System.Text;
     using System.ServiceModel.DomainServices.Client;
     using System.Threading;
     using System.Windows;
@@ -101,11 +102,14 @@ namespace Host
 
         private static void Print(Application app)
         {
-            string page = string.Join(Environment.NewLine, TileView(app).ChildrenOfType<RadTileViewItem>().Select((tile, i) =>
+            RadTileViewItem[] tiles = TileView(app).ChildrenOfType<RadTileViewItem>().ToArray();
+            var text = new StringBuilder("page: " + tiles.Length + " tiles");
+            for (int i = 0; i < tiles.Length; i++)
             {
-                RadFluidContentControl content = tile.ChildrenOfType<RadFluidContentControl>().First();
-                return "tile " + (i + 1) + " " + ((Entity)tile.DataContext).GetIdentity() + " " + tile.TileState + ", " + content.State + ": " + content.VisibleContent;
-            }).Prepend("page: " + TileView(app).ChildrenOfType<RadTileViewItem>().Count() + " tiles"));
+                RadFluidContentControl content = tiles[i].ChildrenOfType<RadFluidContentControl>().First();
+                text.AppendLine().Append("tile " + (i + 1) + " " + ((Entity)tiles[i].DataContext).GetIdentity() + " " + tiles[i].TileState + ", " + content.State + ": " + content.VisibleContent);
+            }
+            string page = text.ToString();
             if (page != shown)
             {
                 shown = page;
