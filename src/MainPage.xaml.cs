@@ -33,21 +33,21 @@ namespace TileViewRiaServices
         /// </summary>
         private void myTileView_TileStateChanged(object sender, RadRoutedEventArgs e)
         {
-            RadTileViewItem TileViewItem = e.Source as RadTileViewItem;
+            RadTileViewItem tileViewItem = e.Source as RadTileViewItem;
 
-            if (TileViewItem != null)
+            if (tileViewItem != null)
             {
                 // Only the first fluid content control inside the tile is switched; a tile with
                 // none is left unchanged.
-                IList<RadFluidContentControl> fluidContentControl = TileViewItem.ChildrenOfType<RadFluidContentControl>().ToList();
+                IList<RadFluidContentControl> fluidContentControls = tileViewItem.ChildrenOfType<RadFluidContentControl>().ToList();
 
-                if (fluidContentControl.Count > 0 && fluidContentControl[0] != null)
+                if (fluidContentControls.Count > 0 && fluidContentControls[0] != null)
                 {
-                    RadFluidContentControl fcc = fluidContentControl[0];
+                    RadFluidContentControl fcc = fluidContentControls[0];
 
                     // Tile states map one to one to content sizes: maximized to large, minimized
                     // to small, restored to normal. Any other state leaves the content as is.
-                    switch (TileViewItem.TileState)
+                    switch (tileViewItem.TileState)
                     {
                         case TileViewItemState.Maximized:
                             fcc.State = FluidContentControlState.Large;
